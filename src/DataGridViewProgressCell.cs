@@ -1,11 +1,26 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace SetupGrid {
 	public class DataGridViewProgressColumn : DataGridViewImageColumn {
 		public DataGridViewProgressColumn() {
 			this.CellTemplate = new DataGridViewProgressCell();
+		}
+	}
+
+	public class DataGridViewProgressCell : DataGridViewImageCell {
+		protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context) {
+			if (value != null && value != DBNull.Value) {
+				// A bar 100 pixels wide, filled to the boxed int percent.
+				Bitmap bar = new Bitmap(100, 16);
+				using (Graphics g = Graphics.FromImage(bar)) {
+					g.FillRectangle(Brushes.Green, 0, 0, (int)value, bar.Height);
+				}
+				return bar;
+			}
+			return null;
 		}
 	}
 

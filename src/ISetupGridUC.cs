@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace SetupGrid {
 	public interface ISetupGridUC {
-		Properties.SetupDS DataSet { get; }
+		SetupDS DataSet { get; }
 		void Load();
 		void Save();
 

@@ -4,7 +4,7 @@ using System.IO;
 using SetupGrid.ScriptCommands;
 
 namespace SetupGrid {
-    public partial class SetupGridUC : UserControl {
+    public partial class SetupGridUC : UserControl, ISetupGridUC {
         /// <summary>
         /// Relative path, so it resolves against the process's current working directory; load and
         /// save share this file.
@@ -15,6 +15,34 @@ namespace SetupGrid {
 
         public SetupGridUC() {
             InitializeComponent();
+        }
+
+        public event EventHandler ProgressStarted;
+        public event EventHandler ProgressFinished;
+
+        public SetupDS DataSet {
+            get { return setupDS; }
+        }
+
+        public bool HaltSetup { get; private set; }
+
+        public bool InProgress { get; private set; }
+
+        // UserControl already has a Load event, so the interface's Load is explicit.
+        void ISetupGridUC.Load() {
+            SetupGridUC_Load(this, EventArgs.Empty);
+        }
+
+        public void Save() {
+            btnSave_Click(this, EventArgs.Empty);
+        }
+
+        public void StartSetup() {
+            btnStartSetup_Click(this, EventArgs.Empty);
+        }
+
+        public void StopSetup(bool stop) {
+            HaltSetup = stop;
         }
 
 
@@ -36,8 +64,8 @@ namespace SetupGrid {
             if (setupDS.tblSetupScripts != null && setupDS.tblSetupScripts.Count > 0) {
                 methodDelegate = new MethodDelegate(ExecuteScript);
                 // Runs ExecuteScript on a thread-pool thread, so the button handler returns at
-                // once.
-                asyncResult = methodDelegate.BeginInvoke(null, null);
+                // once; EndInvoke is called when it has finished.
+                asyncResult = methodDelegate.BeginInvoke(new AsyncCallback(methodDelegate.EndInvoke), null);
             }
         }
 
@@ -57,25 +85,38 @@ namespace SetupGrid {
 
         void ExecuteScript() {
             IBaseCommand command;
+            InProgress = true;
+            if (ProgressStarted != null) ProgressStarted(this, EventArgs.Empty);
             foreach (SetupDS.tblSetupScriptsRow script in setupDS.tblSetupScripts.Rows) {
-                // Only Method rows do any work; every other kind is skipped.
-                switch (script.Kind) {
-                    case ScriptKind.Method:
-                        command = new MethodCommand(script);
+                // A row that fails keeps the message as its RowError and ends the run there.
+                try {
+                    command = null;
+                    switch (script.Kind) {
+                        case ScriptKind.Method:
+                            command = new MethodCommand(script, this);
+                            break;
+                        case ScriptKind.None:
+                            break;
+                        case ScriptKind.SQLScript:
+                            command = new SQLScriptCommand(script, this);
+                            break;
+                        case ScriptKind.BatchFile:
+                            command = new BatchFileCommand(script, this);
+                            break;
+                        default:
+                            break;
+                    }
+                    if (command != null) {
                         command.Progress += new ProgressEventHandler(command_Progress);
                         command.Execute();
-                        break;
-                    case ScriptKind.None:                        
-                        break;
-                    case ScriptKind.SQLScript:
-                        break;
-                    case ScriptKind.BatchFile:
-                        break;
-                    default:
-                        break;
+                    }
+                } catch (Exception ex) {
+                    script.RowError = ex.Message;
+                    break;
                 }
             }
-            methodDelegate.EndInvoke(asyncResult);
+            InProgress = false;
+            if (ProgressFinished != null) ProgressFinished(this, EventArgs.Empty);
         }
     }
 }

@@ -4,7 +4,7 @@ namespace SetupGrid.ScriptCommands
 {
     public class BatchFileCommand : BaseCommand
     {
-        public BatchFileCommand(Properties.SetupDS.tblSetupScriptsRow script, ISetupGridUC ctrl)
+        public BatchFileCommand(SetupDS.tblSetupScriptsRow script, ISetupGridUC ctrl)
             : base(script, ctrl)
         {
         }

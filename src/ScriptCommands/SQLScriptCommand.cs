@@ -12,7 +12,7 @@ namespace SetupGrid.ScriptCommands
     /// </summary>
     public class SQLScriptCommand : BaseCommand
     {
-        public SQLScriptCommand(Properties.SetupDS.tblSetupScriptsRow script, ISetupGridUC ctrl)
+        public SQLScriptCommand(SetupDS.tblSetupScriptsRow script, ISetupGridUC ctrl)
             : base(script, ctrl)
         {
         }
