@@ -19,12 +19,13 @@ namespace SetupGrid.Tests {
         }
     }
 
-    public class SetupGridUCTests : IDisposable {
+    // A control on its own current folder, as the host program gives it one.
+    public class ControlTest : IDisposable {
         protected readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         readonly string oldFolder = Environment.CurrentDirectory;
         protected readonly SetupGridUC control = new SetupGridUC();
 
-        public SetupGridUCTests() {
+        public ControlTest() {
             Directory.CreateDirectory(folder);
             Environment.CurrentDirectory = folder;
         }
@@ -51,6 +52,9 @@ namespace SetupGrid.Tests {
             Assert.Equal(1, started);
             Assert.False(ui.InProgress);
         }
+    }
+
+    public class SetupGridUCTests : ControlTest {
 
         [Fact]
         public void LoadAndSaveRoundTripSetupScriptsXml() {
