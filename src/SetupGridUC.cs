@@ -53,7 +53,11 @@ namespace SetupGrid {
         private void SetupGridUC_Load(object sender, EventArgs e) {
             // With no file yet, the grid simply starts empty.
             if (File.Exists(SetupScriptsXml)) {
+                // Bound while the rows arrive, the grid (under Mono) takes the first for a row the
+                // user adds and shows one row fewer; it is bound again once they are all read.
+                asyncSetupGrid.DataSource = null;
                 setupDS.ReadXml(SetupScriptsXml);
+                asyncSetupGrid.DataSource = tblSetupScriptsBindingSource;
             }
         }
 

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using SetupGrid;
 using SetupGrid.ScriptCommands;
 using Xunit;
@@ -73,6 +75,22 @@ namespace SetupGrid.Tests {
             Assert.Equal("create.sql", first.Script);
             Assert.Equal("40%", first.Progress);
             Assert.Equal(ScriptKind.Method, ((SetupDS.tblSetupScriptsRow)loaded.DataSet.tblSetupScripts.Rows[1]).Kind);
+        }
+
+        [Fact]
+        public void LoadShowsEveryRowInTheGrid() {
+            AddRow(ScriptKind.None, "a");
+            AddRow(ScriptKind.None, "b");
+            AddRow(ScriptKind.None, "c");
+            control.Save();
+            using (Form form = new Form()) {
+                SetupGridUC shown = new SetupGridUC();
+                form.Controls.Add(shown);
+                form.Show();
+                Application.DoEvents();
+                // The three rows and the row for a new one.
+                Assert.Equal(4, shown.Controls.OfType<AsyncSetupGrid>().Single().Rows.Count);
+            }
         }
 
         [Fact]
