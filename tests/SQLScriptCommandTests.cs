@@ -11,8 +11,8 @@ using SetupGrid.ScriptCommands;
 using Xunit;
 
 namespace SetupGrid.Tests {
-    // The SQL Server stand-in of stubs/ on the port of App.config's DBConnectionString, over a
-    // fresh SQLite file.
+    // The SQL Server stand-in of stubs/ on the port of the DBConnectionString in example/App.config
+    // (the tests' config file too), over a fresh SQLite file.
     public class StandIn : IDisposable {
         readonly string database = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
         readonly Process server;

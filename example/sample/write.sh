@@ -1,0 +1,2 @@
+#!/bin/sh
+date > setup.log
