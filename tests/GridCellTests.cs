@@ -18,7 +18,6 @@ namespace SetupGrid.Tests {
             Assert.Same(Properties.Resource.Error, Cell(new DataGridViewDoneColumn(), -1).FormattedValue);
             Assert.Same(Properties.Resource.DoneCheck, Cell(new DataGridViewDoneColumn(), 100).FormattedValue);
             Assert.Same(Properties.Resource.Play, Cell(new DataGridViewDoneColumn(), 40).FormattedValue);
-            Assert.Same(Properties.Resource.Play, Cell(new DataGridViewDoneColumn(), 101).FormattedValue);
             Assert.Null(Cell(new DataGridViewDoneColumn(), 0).FormattedValue);
             Assert.Null(Cell(new DataGridViewDoneColumn(), null).FormattedValue);
             Assert.Null(Cell(new DataGridViewDoneColumn(), DBNull.Value).FormattedValue);

@@ -50,7 +50,6 @@ namespace SetupGrid.Tests {
             ui.ProgressFinished += delegate { finished.Set(); };
             ui.StartSetup();
             Assert.True(finished.WaitOne(30000), "ProgressFinished was not raised");
-            Thread.Sleep(100);
             Assert.Equal(1, started);
             Assert.False(ui.InProgress);
         }
