@@ -46,11 +46,13 @@ namespace SetupGrid.Tests {
             ISetupGridUC ui = control;
             ManualResetEvent finished = new ManualResetEvent(false);
             int started = 0;
-            ui.ProgressStarted += delegate { started++; Assert.True(ui.InProgress); };
+            bool inProgress = false;
+            ui.ProgressStarted += delegate { started++; inProgress = ui.InProgress; };
             ui.ProgressFinished += delegate { finished.Set(); };
             ui.StartSetup();
             Assert.True(finished.WaitOne(30000), "ProgressFinished was not raised");
             Assert.Equal(1, started);
+            Assert.True(inProgress);
             Assert.False(ui.InProgress);
         }
     }
