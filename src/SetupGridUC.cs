@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using SetupGrid.ScriptCommands;
@@ -64,8 +65,9 @@ namespace SetupGrid {
         MethodDelegate methodDelegate;
         IAsyncResult asyncResult;
         private void btnStartSetup_Click(object sender, EventArgs e) {
-            // Setup only starts when at least one row exists.
-            if (setupDS.tblSetupScripts != null && setupDS.tblSetupScripts.Count > 0) {
+            // Setup only starts when at least one row exists, and not again while it runs.
+            if (!InProgress && setupDS.tblSetupScripts != null && setupDS.tblSetupScripts.Count > 0) {
+                InProgress = true;
                 methodDelegate = new MethodDelegate(ExecuteScript);
                 // Runs ExecuteScript on a thread-pool thread, so the button handler returns at
                 // once; EndInvoke is called when it has finished.
@@ -74,24 +76,25 @@ namespace SetupGrid {
         }
 
         void command_Progress(object sender, ProgressEventArgs e) {
+            // Progress arrives on the worker thread, so it is handed to the UI thread, where the
+            // bound row may change and the grid is repainted; Invoke waits until it finishes.
+            if (asyncSetupGrid.InvokeRequired) {
+                this.Invoke(new ProgressEventHandler(command_Progress), sender, e);
+                return;
+            }
             IBaseCommand c = (IBaseCommand)sender;
             SetupDS.tblSetupScriptsRow script = c.Script;
             // Stored as text, e.g. a Percent of 40 becomes "40%".
             script.Progress = e.Percent.ToString() + "%";
-
-            // Progress arrives on the worker thread, so the repaint is sent to the UI thread;
-            // Invoke waits until it finishes.
-            if (asyncSetupGrid.InvokeRequired) {
-                RefreshDelegate rd = new RefreshDelegate(this.Refresh);
-                this.Invoke(rd);
-            }
+            this.Refresh();
         }
 
         void ExecuteScript() {
             IBaseCommand command;
-            InProgress = true;
             if (ProgressStarted != null) ProgressStarted(this, EventArgs.Empty);
             foreach (SetupDS.tblSetupScriptsRow script in setupDS.tblSetupScripts.Rows) {
+                // A row deleted in the grid stays in Rows until the changes are accepted.
+                if (script.RowState == DataRowState.Deleted) continue;
                 // A row that fails keeps the message as its RowError and ends the run there.
                 try {
                     command = null;
@@ -115,7 +118,9 @@ namespace SetupGrid {
                         command.Execute();
                     }
                 } catch (Exception ex) {
-                    script.RowError = ex.Message;
+                    // The bound row changes on the UI thread, as progress does.
+                    MethodInvoker setError = delegate { script.RowError = ex.Message; };
+                    if (asyncSetupGrid.InvokeRequired) this.Invoke(setError); else setError();
                     break;
                 }
             }

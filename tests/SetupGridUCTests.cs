@@ -50,7 +50,11 @@ namespace SetupGrid.Tests {
             ui.ProgressStarted += delegate { started++; inProgress = ui.InProgress; };
             ui.ProgressFinished += delegate { finished.Set(); };
             ui.StartSetup();
-            Assert.True(finished.WaitOne(30000), "ProgressFinished was not raised");
+            // The worker hands progress to the UI thread, so its messages are handled meanwhile.
+            for (int waited = 0; !finished.WaitOne(10); waited += 10) {
+                Assert.True(waited < 30000, "ProgressFinished was not raised");
+                Application.DoEvents();
+            }
             Assert.Equal(1, started);
             Assert.True(inProgress);
             Assert.False(ui.InProgress);
@@ -104,6 +108,52 @@ namespace SetupGrid.Tests {
             Assert.Equal("100%", method.Progress);
             Assert.Equal("100%", batch.Progress);
             Assert.Equal("ran", File.ReadAllText("step.out").Trim());
+        }
+
+        [Fact]
+        public void ShownGridHasItsRowsChangedOnTheUIThread() {
+            using (Form form = new Form()) {
+                form.Controls.Add(control);
+                form.Show();
+                SetupDS.tblSetupScriptsRow method = AddRow(ScriptKind.Method, "SetupGrid.Tests.Steps.Run");
+                SetupDS.tblSetupScriptsRow missing = AddRow(ScriptKind.SQLScript, "missing.sql");
+                Thread ui = Thread.CurrentThread;
+                bool elsewhere = false;
+                BindingSource rows = (BindingSource)control.Controls.OfType<AsyncSetupGrid>().Single().DataSource;
+                rows.ListChanged += delegate { elsewhere |= Thread.CurrentThread != ui; };
+                RunSetup();
+                Assert.False(elsewhere);
+                Assert.Equal("100%", method.Progress);
+                Assert.Contains("missing.sql file does not exist", missing.RowError);
+            }
+        }
+
+        [Fact]
+        public void StartSetupDuringARunStartsNoOther() {
+            AddRow(ScriptKind.Method, "SetupGrid.Tests.Steps.Run");
+            int started = 0;
+            ManualResetEvent finished = new ManualResetEvent(false);
+            // Asked again as the run starts; the wait gives a second run the time to begin.
+            control.ProgressStarted += delegate {
+                if (Interlocked.Increment(ref started) == 1) {
+                    control.StartSetup();
+                    Thread.Sleep(300);
+                }
+            };
+            control.ProgressFinished += delegate { finished.Set(); };
+            control.StartSetup();
+            Assert.True(finished.WaitOne(30000), "ProgressFinished was not raised");
+            Assert.Equal(1, started);
+        }
+
+        [Fact]
+        public void DeletedRowIsNotRun() {
+            AddRow(ScriptKind.SQLScript, "deleted.sql");
+            SetupDS.tblSetupScriptsRow method = AddRow(ScriptKind.Method, "SetupGrid.Tests.Steps.Run");
+            control.DataSet.AcceptChanges();
+            control.DataSet.tblSetupScripts.Rows[0].Delete();
+            RunSetup();
+            Assert.Equal("100%", method.Progress);
         }
 
         [Fact]
