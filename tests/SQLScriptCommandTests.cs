@@ -81,6 +81,12 @@ namespace SetupGrid.Tests {
         }
 
         [Fact]
+        public void GoOnTheLastLineWithoutALineBreakEndsTheLastBatch() {
+            Command("CREATE TABLE last (n INT);\r\nGO\r\nINSERT INTO last VALUES (1);\r\nGO").Execute();
+            Assert.Equal("1", db.Query("SELECT COUNT(*) FROM last"));
+        }
+
+        [Fact]
         public void FailingBatchRollsBackTheWholeScript() {
             SQLScriptCommand command = Command("CREATE TABLE failed (n INT);\r\nGO\r\nINSERT INTO nowhere VALUES (1);\r\n");
             Assert.Contains("no such table: nowhere", Assert.Throws<SqlException>(() => command.Execute()).Message);

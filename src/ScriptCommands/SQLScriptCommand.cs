@@ -61,8 +61,8 @@ namespace SetupGrid.ScriptCommands
                 objConnection.ConnectionString = Properties.Settings.Default.DBConnectionString;
                 objConnection.Open();
                 // Only these exact spellings split the script, and most need a line break right
-                // after them; "GO" at the very end of the file without a newline is not a
-                // separator.
+                // after them; one is added after "GO" or "Go" on the last line.
+                if (script.EndsWith("\r\nGO") || script.EndsWith("\r\nGo")) script += "\r\n";
                 string[] separator = { "GO\r\n", "Go\r\n", "GO \r\n", "Go \r\n", "go\r\n", "\r\ngo", "Go \r\n" };
                 string[] arrSQL = script.Split(separator, StringSplitOptions.RemoveEmptyEntries);
                 //Update progress bar
