@@ -22,6 +22,7 @@ namespace SetupGrid.ScriptCommands
             p.Start();
             // Blocks the calling thread until the process ends, with no halt check.
             p.WaitForExit();
+            p.Close();
             OnProgress(this, new ProgressEventArgs(100));
         }
 
