@@ -12,7 +12,6 @@ namespace SetupGrid {
         /// </summary>
         const string SetupScriptsXml = "SetupScripts.xml";
         delegate void MethodDelegate();
-        delegate void RefreshDelegate();
 
         public SetupGridUC() {
             InitializeComponent();
