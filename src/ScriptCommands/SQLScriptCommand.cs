@@ -69,7 +69,7 @@ namespace SetupGrid.ScriptCommands
                 int nCount = arrSQL.Length;
                 // Each batch gets 100 / count + 1 percent, so three batches give 34 each; reported
                 // totals can pass 100 because one extra step is reported before the loop.
-                int nPerc = nCount > 0 ? System.Convert.ToInt32(100 / nCount) + 1 : 100;
+                int nPerc = nCount > 0 ? 100 / nCount + 1 : 100;
                 int nOverAllPerc = 0;
                 OnProgress(this, new ProgressEventArgs(nOverAllPerc += nPerc));
                 SqlCommand CodeCommand = new SqlCommand();
