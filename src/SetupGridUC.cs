@@ -81,10 +81,8 @@ namespace SetupGrid {
                 this.Invoke(new ProgressEventHandler(command_Progress), sender, e);
                 return;
             }
-            IBaseCommand c = (IBaseCommand)sender;
-            SetupDS.tblSetupScriptsRow script = c.Script;
             // Stored as text, e.g. a Percent of 40 becomes "40%".
-            script.Progress = e.Percent.ToString() + "%";
+            ((IBaseCommand)sender).Script.Progress = e.Percent.ToString() + "%";
             this.Refresh();
         }
 
