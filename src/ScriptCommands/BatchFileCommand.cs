@@ -11,11 +11,10 @@ namespace SetupGrid.ScriptCommands
 
         public override void Execute()
         {
-            string strFileName = Script.Script;
             OnProgress(this, new ProgressEventArgs(25));
             Process p = new Process();
             p.EnableRaisingEvents = false;
-            p.StartInfo.FileName = strFileName;
+            p.StartInfo.FileName = Script.Script;
             OnProgress(this, new ProgressEventArgs(50));
             // The process runs through its own window and file association; no output is captured
             // and its exit code is not checked.
